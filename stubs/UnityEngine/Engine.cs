@@ -89,7 +89,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary> A touch at that screen point: down for one frame, up the next. </summary>
+        /// <summary> A touch at that screen point: down for one frame, up the next, then a frame without it. </summary>
         public static void Tap(Vector2 screen)
         {
             Input.mousePosition = screen;
@@ -98,6 +98,7 @@ namespace UnityEngine
             Input.touches = new[] { new Touch(TouchPhase.Ended, screen) };
             Frame();
             Input.touches = new Touch[0];
+            Frame();
         }
 
         public static void Key(KeyCode key)
@@ -105,6 +106,7 @@ namespace UnityEngine
             Input.keyUp = key;
             Frame();
             Input.keyUp = null;
+            Frame();
         }
 
         static void Remove(GameObject obj)
