@@ -46,6 +46,7 @@ public class MeteorSpawner : MonoBehaviour
 		targetPositions = new List<Vector2>();
 
 		initialMeteorCount = NumberOfMeteors + MeteorCountModifier;//Number of Meteors on Map at a time
+		NumberOfMeteors = initialMeteorCount; // A restored game's modifier counts from its first wave.
 		spawnPosition = transform.position; //Get the location of the spawn point
 
 		prefabIndex = Random.Range (0, MeteorPrefab.Length);  //Pick a random type of meteor

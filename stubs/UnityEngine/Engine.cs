@@ -92,13 +92,18 @@ namespace UnityEngine
         /// <summary> A touch at that screen point: down for one frame, up the next, then a frame without it. </summary>
         public static void Tap(Vector2 screen)
         {
+            Touch(TouchPhase.Began, screen);
+            Touch(TouchPhase.Ended, screen);
+            Frame();
+        }
+
+        /// <summary> One frame with a touch in that phase at that screen point. </summary>
+        public static void Touch(TouchPhase phase, Vector2 screen)
+        {
             Input.mousePosition = screen;
-            Input.touches = new[] { new Touch(TouchPhase.Began, screen) };
+            Input.touches = new[] { new UnityEngine.Touch(phase, screen) };
             Frame();
-            Input.touches = new[] { new Touch(TouchPhase.Ended, screen) };
-            Frame();
-            Input.touches = new Touch[0];
-            Frame();
+            Input.touches = new UnityEngine.Touch[0];
         }
 
         public static void Key(KeyCode key)
