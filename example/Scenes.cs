@@ -45,6 +45,9 @@ public static class Scenes
         package.collider2D.isTrigger = true;
         package.AddComponent<CarePackageManager>().ScoreBonus = 1000;
 
+        // Fire control updates before the game manager, so the touch that ends the level-complete
+        // screen does not also fire a missile.
+        Make("FireControl", null, 0, 0).AddComponent<FireControl>();
         GameObject manager = Make("GameManager", "GameManager", 0, 0);
         GameManager game = manager.AddComponent<GameManager>();
         game.AdsEnabled = true;
@@ -59,7 +62,6 @@ public static class Scenes
         manager.AddComponent<AudioSource>();
         Make("AdHandler", null, 0, 0).AddComponent<AdHandlerScript>();
         Make("ApplicationFunctions", null, 0, 0).AddComponent<ApplicationFunctions>();
-        Make("FireControl", null, 0, 0).AddComponent<FireControl>();
         MeteorSpawner spawner = Make("MeteorSpawner", "MeteorSpawner", 1, 10).AddComponent<MeteorSpawner>();
         spawner.MeteorPrefab = new[] { meteor };
         spawner.SpawnTimerModifier = 0.6f;

@@ -106,6 +106,7 @@ namespace UnityEngine
 
     public static class Random
     {
+        const int Steps = 1 << 24;
         static System.Random generator = new System.Random();
 
         public static int seed
@@ -116,7 +117,7 @@ namespace UnityEngine
         /// <summary> A value from min to max. </summary>
         public static float Range(float min, float max)
         {
-            return min + (float)generator.NextDouble() * (max - min);
+            return min + generator.Next(Steps + 1) / (float)Steps * (max - min);
         }
 
         /// <summary> The upper end never comes out. </summary>
