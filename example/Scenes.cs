@@ -41,7 +41,7 @@ public static class Scenes
         GameObject alien = Body(Solid("Alien", "Alien", 0, 0, 1, 0.5f), 0);
         alien.collider2D.isTrigger = true;
         alien.AddComponent<AlienManager>().ScoreBonus = 500;
-        GameObject package = Body(Solid("CarePackage", "CarePackage", 0, 0, 0.6f, 0.6f), 0.03f);
+        GameObject package = Body(Solid("CarePackage", "CarePackage", 0, 0, 0.6f, 0.6f), 0.05f);
         package.collider2D.isTrigger = true;
         package.AddComponent<CarePackageManager>().ScoreBonus = 1000;
 

@@ -132,16 +132,15 @@ public class GameTests : IDisposable
     {
         Run("tap StartBtn");
         List<float> spawns = new List<float>();
-        for (int left = Spawner.NumberOfMeteors; left > 0; Engine.Frame())
+        Until(() =>
         {
-            if (Spawner.NumberOfMeteors < left)
+            if (Spawner.NumberOfMeteors < 10 - spawns.Count)
             {
-                left--;
                 spawns.Add(Time.time);
             }
-        }
+            return spawns.Count == 10;
+        }, 60);
         List<float> gaps = spawns.Zip(spawns.Skip(1), (a, b) => b - a).ToList();
-        Assert.Equal(10, spawns.Count);
         Assert.All(gaps, gap => Assert.InRange(gap, 3f, 5.1f));
         Assert.True(gaps.Max() - gaps.Min() > 0.5f);
 
@@ -238,16 +237,22 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void PackagesAndAliensArriveOnTheirTimersAndAPackageOnTheGroundIsRemoved()
+    public void PackagesAndAliensArriveEveryFiveToFifteenSecondsAndAPackageOnTheGroundIsRemoved()
     {
-        Run("tap StartBtn", "wait 5");
-        Assert.Null(GameObject.FindGameObjectWithTag("CarePackage"));
-        Assert.Null(GameObject.FindGameObjectWithTag("Alien"));
-        Until(() => GameObject.FindGameObjectWithTag("CarePackage") != null && GameObject.FindGameObjectWithTag("Alien") != null, 11);
-
-        GameObject package = GameObject.FindGameObjectWithTag("CarePackage");
-        Until(() => !InScene(package), 20);
-        Assert.True(package.transform.position.y < -3.5f);
+        Run("tap StartBtn");
+        Spawner.enabled = false;
+        List<GameObject> packages = new List<GameObject>(), aliens = new List<GameObject>();
+        for (float t = 0; t < 30; t += Engine.DeltaTime)
+        {
+            Assert.True(t > 5 || packages.Count + aliens.Count == 0);
+            Engine.Frame();
+            packages.AddRange(GameObject.FindGameObjectsWithTag("CarePackage").Except(packages));
+            aliens.AddRange(GameObject.FindGameObjectsWithTag("Alien").Except(aliens));
+        }
+        Assert.InRange(packages.Count, 2, 5);
+        Assert.InRange(aliens.Count, 2, 5);
+        Assert.False(InScene(packages[0]));
+        Assert.True(packages[0].transform.position.y < -3.5f);
     }
 
     [Fact]
