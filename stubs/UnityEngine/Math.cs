@@ -52,21 +52,14 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
     }
 
-    /// <summary> Holds the Euler angles it was made from; nothing here turns by it. </summary>
+    /// <summary> Nothing here turns by a rotation, so none is kept. </summary>
     public struct Quaternion
     {
-        readonly Vector3 eulerAngles;
-
-        Quaternion(Vector3 angles)
-        {
-            eulerAngles = angles;
-        }
-
         public static Quaternion identity { get { return new Quaternion(); } }
 
         public static Quaternion Euler(float x, float y, float z)
         {
-            return new Quaternion(new Vector3(x, y, z));
+            return identity;
         }
     }
 
