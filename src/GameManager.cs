@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour
     void Update ()
     {
         // The raycast runs only while a finger is down. Otherwise hit keeps its last value, and
-        // the button code below reads hit.collider without a null check.
+        // the button code below reads it only while a finger is down and hit.collider is set.
         if (Input.touchCount > 0)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
@@ -187,7 +187,7 @@ public class GameManager : MonoBehaviour
         {
             // The isUpgradeScreen guard keeps touches on the upgrade screen from reaching these
             // level-complete buttons.
-            if (Input.touchCount > 0 && !isUpgradeScreen)
+            if (Input.touchCount > 0 && !isUpgradeScreen && hit.collider != null)
             {
                 switch (Input.GetTouch(0).phase)
                 {
@@ -248,7 +248,7 @@ public class GameManager : MonoBehaviour
             }
             // This block runs in the same frame that the Ok button clears isUpgradeScreen, so the
             // Ended touch that pressed Ok is handled only once.
-            if (isUpgradeScreen && Input.touchCount > 0)
+            if (isUpgradeScreen && Input.touchCount > 0 && hit.collider != null)
             {
                 switch (Input.GetTouch(0).phase)
                 {
@@ -449,7 +449,7 @@ public class GameManager : MonoBehaviour
             System.IO.File.Delete(path + "/" + filename);
         }
 
-        if (Input.touchCount > 0)
+        if (Input.touchCount > 0 && hit.collider != null)
         {
             switch (Input.GetTouch(0).phase)
             {

@@ -15,7 +15,7 @@ public class GameTests : IDisposable
 {
     readonly string saveDir = Directory.CreateTempSubdirectory().FullName;
     readonly StringWriter log = new StringWriter();
-    readonly TextWriter console = Console.Out;
+    readonly TextWriter console = Console.Out, errors = Console.Error;
 
     public GameTests()
     {
@@ -24,6 +24,7 @@ public class GameTests : IDisposable
         Social.Active = null;
         Engine.QuitRequested = false;
         Console.SetOut(log);
+        Console.SetError(log);
         Scenes.Register();
         Engine.LoadScene("StartScreen");
     }
@@ -31,6 +32,7 @@ public class GameTests : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+        Console.SetError(errors);
         Directory.Delete(saveDir, true);
     }
 
@@ -279,6 +281,8 @@ public class GameTests : IDisposable
         Run("wait 1");
         Assert.Equal("Population Bonus: 1200", Text("BonusScoreText"));
         Assert.Equal(1200, Manager.Score);
+        Run("tap 360 1200");
+        Assert.DoesNotContain("Exception", log.ToString());
 
         Run("tap NextLevelBtn");
         Assert.Null(Find("LevelCompleteGUI"));
@@ -324,8 +328,9 @@ public class GameTests : IDisposable
         Social.Active.ShowAchievementsUI();
         Assert.Contains("ACHIEVEMENT_ID_FIRST_UPGRADE", log.ToString());
 
-        Run("tap OkBtn");
+        Run("tap 360 1200", "tap OkBtn");
         Assert.NotNull(Find("NextLevelBtn"));
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Theory]
@@ -357,6 +362,8 @@ public class GameTests : IDisposable
         Assert.Equal("Final Score: 1200", Text("GameOverScoreText"));
         Assert.Equal("Level: 2", Text("GameOverLevelText"));
         Assert.False(File.Exists(SavePath));
+        Run("tap 360 1200");
+        Assert.DoesNotContain("Exception", log.ToString());
 
         Run("tap HighScoresPost");
         Assert.Contains("Leaderboard best scores: LEADERBOARD_ID 1200", log.ToString());
