@@ -70,39 +70,47 @@ public class GameManager : MonoBehaviour
         levelCompleteGUI.SetActive(false);
         gameOverGUI.SetActive(false);
 
-        // Upgrades already bought stay yellow across sessions, which relies on
-        // UpgradeActivated.UpgradeMade being restored before Start runs.
+        // Upgrades already bought stay yellow across sessions and count toward the two-row
+        // achievement, which relies on UpgradeActivated.UpgradeMade being restored before Start runs.
         if(GameObject.Find("MLvl1").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("MLvl1").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(20);
         }
         if (GameObject.Find("MLvl2").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("MLvl2").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(30);
         }
         if (GameObject.Find("MLvl3").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("MLvl3").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(40);
         }
         if (GameObject.Find("MLvl4").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("MLvl4").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(50);
         }
         if (GameObject.Find("SLvl1").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("SLvl1").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(20);
         }
         if (GameObject.Find("SLvl2").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("SLvl2").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(30);
         }
         if (GameObject.Find("SLvl3").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("SLvl3").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(40);
         }
         if (GameObject.Find("SLvl4").GetComponent<UpgradeActivated>().UpgradeMade)
         {
             GameObject.Find("SLvl4").GetComponent<SpriteRenderer>().color = Color.yellow;
+            twoRowAchievementProgress.Add(50);
         }
 
         if(AdsEnabled)
@@ -308,9 +316,9 @@ public class GameManager : MonoBehaviour
                                     if (Social.Active.localUser.authenticated)
                                     {
                                         ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_MAX_UPGRADE", 100f, (bool success) => { });
-                                        // The list gets one entry per purchase in this session
-                                        // only. It resets in Start, so eight means all eight were
-                                        // bought since the scene loaded.
+                                        // The list gets one entry per upgrade bought, those
+                                        // restored from the save included, so eight means all
+                                        // eight are bought.
                                         if (twoRowAchievementProgress.Count == 8) //Checks to see if the player has acquired all 8 upgrades(max number of allowable 'two row' upgrades), and grants two row achievement
                                         {
                                             ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_TWO_ROW", 100f, (bool success) => { });

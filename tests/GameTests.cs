@@ -331,6 +331,15 @@ public class GameTests : IDisposable
         Run("tap 360 1200", "tap OkBtn");
         Assert.NotNull(Find("NextLevelBtn"));
         Assert.DoesNotContain("Exception", log.ToString());
+
+        Run("tap NextLevelBtn");
+        Engine.LoadScene("Game");
+        Engine.Frame();
+        Manager.Score = 70000;
+        FinishLevel();
+        Run("tap ToUpgradeBtn", "tap MLvl2", "tap MLvl3", "tap MLvl4", "tap SLvl2", "tap SLvl3", "tap SLvl4");
+        Social.Active.ShowAchievementsUI();
+        Assert.Contains("ACHIEVEMENT_ID_TWO_ROW", log.ToString());
     }
 
     [Theory]
