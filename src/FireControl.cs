@@ -22,8 +22,8 @@ public class FireControl : MonoBehaviour
         if (!GameManager.LevelComplete && !GameManager.IsGameOver)
         {
             // Fires once per touch release. GetNearestTaggedObject returns null when no station is
-            // alive with ammo, and dereferencing that throws.
-            if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended && GetNearestTaggedObject().GetComponent<FireMissile>().MissileCount > 0 &&
+            // alive with ammo, and then nothing fires.
+            if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended && GetNearestTaggedObject() != null && GetNearestTaggedObject().GetComponent<FireMissile>().MissileCount > 0 &&
                 GetNearestTaggedObject().GetComponent<FireMissile>().ReadyToFire)
             {
 

@@ -33,8 +33,7 @@ public class MeteorCleanUp : MonoBehaviour
 			// Keeps the spawner's live meteor count in step when a meteor is removed here.
 			GameObject.FindGameObjectWithTag("MeteorSpawner").GetComponent<MeteorSpawner>().MeteorsRemaining--; //Decrement the number of remaining meteors
 			
-			// With ||, this passes unless both flags are set.
-			if(!GameManager.LevelComplete || !GameManager.IsGameOver) //If the level or game has not be completed
+			if(!GameManager.LevelComplete && !GameManager.IsGameOver) //If the level or game has not be completed
 			{
 				// Health falls by 20 per hit, and only while it is not already 0. Starting from
 				// 100, five hits give 80, 60, 40, 20, 0 and then it stays at 0.
@@ -42,7 +41,7 @@ public class MeteorCleanUp : MonoBehaviour
 				{
 					GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().CityHealth -= 20; //Remove 20 from the city healh
 				}//end if(GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().CityHealth != 0)
-			}//end if(!GameManager.LevelComplete || !GameManager.IsGameOver)
+			}//end if(!GameManager.LevelComplete && !GameManager.IsGameOver)
 			// The label is refreshed even when no damage was applied.
 			GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().CityHealthText.text = "Population: " + 
 				GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().CityHealth + "K";//print the new health to the screen
