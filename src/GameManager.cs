@@ -19,7 +19,7 @@ public class GameManager : MonoBehaviour
 
     GameObject levelCompleteGUI, gameOverGUI;
     GameObject[] inGameGUI;
-    List<int> healthUpgradesMade, missileMupgradesMade, twoRowAchievementProgress;
+    List<int> healthUpgradesMade, missileUpgradesMade, twoRowAchievementProgress;
     RaycastHit2D hit;
     TimeKeeper timeKeeperPackage,timeKeeperAlien;
     CarePackageManager newPackage;
@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour
         timeKeeperAlien.Start();
         timeKeeperPackage.Start();
         healthUpgradesMade = new List<int>();
-        missileMupgradesMade = new List<int>();
+        missileUpgradesMade = new List<int>();
         twoRowAchievementProgress = new List<int>();
         LevelComplete = false;
         IsGameOver = false;
