@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour
                                     setMissileUpgrade("MLvl1", 20, 1500);
                                     if(Social.Active.localUser.authenticated)
                                     {
-                                        ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_FIRST_UPGRADE", 100.0f, (bool success)=> {});
+                                        Social.Active.ReportProgress("ACHIEVEMENT_ID_FIRST_UPGRADE", 100.0f, (bool success)=> {});
                                     }
                                 }
                                 break;
@@ -315,13 +315,13 @@ public class GameManager : MonoBehaviour
                                     setMissileUpgrade("MLvl4", 50, 20000);
                                     if (Social.Active.localUser.authenticated)
                                     {
-                                        ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_MAX_UPGRADE", 100f, (bool success) => { });
+                                        Social.Active.ReportProgress("ACHIEVEMENT_ID_MAX_UPGRADE", 100f, (bool success) => { });
                                         // The list gets one entry per upgrade bought, those
                                         // restored from the save included, so eight means all
                                         // eight are bought.
                                         if (twoRowAchievementProgress.Count == 8) //Checks to see if the player has acquired all 8 upgrades(max number of allowable 'two row' upgrades), and grants two row achievement
                                         {
-                                            ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_TWO_ROW", 100f, (bool success) => { });
+                                            Social.Active.ReportProgress("ACHIEVEMENT_ID_TWO_ROW", 100f, (bool success) => { });
                                         }
                                     }
                                 }
@@ -333,7 +333,7 @@ public class GameManager : MonoBehaviour
                                     setHealthUpgrade("SLvl1", 20, 3000);
                                     if (Social.Active.localUser.authenticated)
                                     {
-                                        ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_FIRST_UPGRADE", 100f, (bool success) => { });
+                                        Social.Active.ReportProgress("ACHIEVEMENT_ID_FIRST_UPGRADE", 100f, (bool success) => { });
                                     }
                                 }
                                 break;
@@ -359,10 +359,10 @@ public class GameManager : MonoBehaviour
                                     if (Social.Active.localUser.authenticated)
                                     {
                                         
-                                        ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_MAX_UPGRADE", 100f, (bool success) => { });
+                                        Social.Active.ReportProgress("ACHIEVEMENT_ID_MAX_UPGRADE", 100f, (bool success) => { });
                                         if (twoRowAchievementProgress.Count == 8)//Checks to see if the player has acquired all 8 upgrades(max number of allowable 'two row' upgrades), and grants two row achievement
                                         {
-                                            ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_TWO_ROW", 100f, (bool success) => { });
+                                            Social.Active.ReportProgress("ACHIEVEMENT_ID_TWO_ROW", 100f, (bool success) => { });
                                         }
                                     }
                                 }
@@ -541,15 +541,15 @@ public class GameManager : MonoBehaviour
         {
             if (Level == 10)
             {
-                ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100f, (bool success) => { });
+                Social.Active.ReportProgress("ACHIEVEMENT_ID_LEVEL_10", 100f, (bool success) => { });
             }
             else if (Level == 25)
             {
-                ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_LEVEL_25", 100f, (bool success) => { });
+                Social.Active.ReportProgress("ACHIEVEMENT_ID_LEVEL_25", 100f, (bool success) => { });
             }
             else if (Level == 50)
             {
-                ((GooglePlayGames.PlayGamesPlatform)Social.Active).ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100f, (bool success) => { });
+                Social.Active.ReportProgress("ACHIEVEMENT_ID_LEVEL_50", 100f, (bool success) => { });
             }
         }
         ScoreText.text = "Score: " + Score;
