@@ -19,8 +19,8 @@ public class AlienManager : MonoBehaviour
     {
         GameObject obj;
         // Spawns off the left edge; the force below pushes it rightward across the screen.
-        Vector2 rightPosition = new Vector2(-10, 2);
-        obj = Instantiate(AlienPrefab, rightPosition, Quaternion.identity) as GameObject;
+        Vector2 spawnPosition = new Vector2(-10, 2);
+        obj = Instantiate(AlienPrefab, spawnPosition, Quaternion.identity) as GameObject;
         obj.rigidbody2D.AddForce(new Vector2(1, 0) * Speed);
     }
 

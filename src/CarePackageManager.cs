@@ -14,8 +14,8 @@ public class CarePackageManager : MonoBehaviour
 
         // Both stations must exist in the scene when this runs, or Find returns null and this
         // throws.
-        Vector2 pointALeft = (Vector2)GameObject.Find("MissileStationLeft").transform.position;
-        Vector2 pointARight = (Vector2)GameObject.Find("MissileStationRight").transform.position;
+        Vector2 pointALeft = GameObject.Find("MissileStationLeft").transform.position;
+        Vector2 pointARight = GameObject.Find("MissileStationRight").transform.position;
 
         // Drop x is picked between the two stations; y is the negated camera height in pixels
         // divided by 100, using integer division, so 1280 gives -12.
@@ -36,11 +36,10 @@ public class CarePackageManager : MonoBehaviour
 
     public void DropCarePackage()
     {
-        GameObject obj;
         // Picks one of the precomputed columns; the spawn height mirrors the ground line plus 3.8,
         // so 1280 pixels gives 15.8.
-        Vector2 rightPosition = new Vector2(targetPositions[Random.Range(0, targetPositions.Count)].x, (Camera.main.pixelHeight / 100) + 3.8f);
-        obj = Instantiate(PackagePrefab, rightPosition, Quaternion.identity) as GameObject;
+        Vector2 spawnPosition = new Vector2(targetPositions[Random.Range(0, targetPositions.Count)].x, (Camera.main.pixelHeight / 100) + 3.8f);
+        Instantiate(PackagePrefab, spawnPosition, Quaternion.identity);
     }
 
     public void GiveBonus()

@@ -58,11 +58,11 @@ public class FireMissile : MonoBehaviour
         //Gets the position of the player taps on the screen.
         if (Input.touchCount > 0)
         {
-            mouseLocation = (Vector2)Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+            mouseLocation = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
         }
         else
         {
-            mouseLocation = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            mouseLocation = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         }
 
         //Spawns a new missile to be launched(fired). 
