@@ -26,7 +26,7 @@ public class GameOver : MonoBehaviour
         {
             score = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().Score;
             level = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().Level;
-            ScoreText.text = "Final Score: " + System.Convert.ToInt32(score);
+            ScoreText.text = "Final Score: " + score;
             LevelText.text = "Level: " + level;
         }
     }

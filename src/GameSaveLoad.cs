@@ -227,7 +227,7 @@ public class GameSaveLoad : MonoBehaviour
 			r.Close();
 			
 			// An empty file is skipped and leaves all current values as they are.
-			if(_info.ToString() != string.Empty)
+			if(_info != string.Empty)
 			{
 				_GameItems = (List<SaveStructure.PlayerStatsStruct>)DeserializeObject(_info);
 				

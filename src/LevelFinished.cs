@@ -30,11 +30,11 @@ public class LevelFinished : MonoBehaviour
             score = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().Score;
             level = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().Level;
             BonusScoreText.text = "Population Bonus: " + bonusScore;
-            ScoreText.text = "Final Score: " + System.Convert.ToInt32(score + bonusScore);
+            ScoreText.text = "Final Score: " + (score + bonusScore);
             LevelText.text = "Level: " + level;
             // Writes the bonus back into Score. Calling this a second time for the same level
             // would add the bonus again.
-            GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().Score = System.Convert.ToInt32(score + bonusScore);
+            GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>().Score = score + bonusScore;
         }
     }
 }
