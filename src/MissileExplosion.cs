@@ -73,8 +73,8 @@ public class MissileExplosion : MonoBehaviour
 		{
 			//Spawn an explosion effect where alien dies
 			clone2 = Instantiate(ExplosionPS, other.transform.position, Quaternion.identity) as ParticleSystem;
-			// The cast assumes the active platform is PlayGamesPlatform, which is set only once
-			// LoginToGPS has run.
+			// The cast below relies on GameManager.Start having made PlayGamesPlatform the active
+			// platform.
 			GameObject.FindGameObjectWithTag("GameManager").GetComponent<AlienManager>().GiveBonus(); //Give a bonus
 			//Increment achievement
 			((PlayGamesPlatform)Social.Active).IncrementAchievement("YOUR_ALIEN_ACHIEVEMENT_ID", 1,  (bool success) => {});
